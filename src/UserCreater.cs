@@ -1,0 +1,60 @@
+/*
+ * Registers a user from three text fields by writing a Register record under the corporate ID. On
+ * success, it reads the shared comma-separated user list, appends that ID and writes the list
+ * back. It then saves the ID locally and opens the home scene.
+ */
+using Proyecto26;
+using System.Collections.Generic;
+using UnityEngine;
+using Models;
+using TMPro;
+using System;
+
+public class UserCreater : MonoBehaviour
+{
+    public TextMeshProUGUI Username;
+    public TextMeshProUGUI CoporateID;
+    public TextMeshProUGUI CoOp;
+
+    public string PresentList;
+
+    public void RegisterFunction()
+    {
+        // Every dot becomes the text "dot", so "a.b" turns into "adotb"; this same form is both
+        // the record key and the list entry.
+        string CiD = CoporateID.text.Replace(".", "dot");
+        Register newUser = new Register();
+        newUser.UserName = Username.text.Replace(".", "dot");
+        newUser.UserCoorporateID = CiD;
+        newUser.OpCo = CoOp.text.Replace(".", "dot");
+        newUser.NoOfLRecived = 0;
+        newUser.NoOfLSubmitted = 0;
+        RestClient.Put("https://registry-db.example/Users/" + Uri.EscapeDataString(CiD) + "/.json", newUser).Then(response =>
+        {
+            CheckAndRegisterDatabase(CiD);
+
+        });
+    }
+   private void CheckAndRegisterDatabase(string NewRegisterer)
+    {
+        RestClient.Get<UserList>("https://registry-db.example/UserList//.json").Then(res =>
+        {
+            PresentList = res.List;
+            UserList NewList = new UserList();
+            // An existing list "u1,u2" with the new ID "u3" becomes "u1,u2,u3".
+            NewList.List = PresentList + "," + NewRegisterer;
+            RestClient.Put("https://registry-db.example/UserList//.json", NewList).Catch(response =>
+            {
+                print("Error!");
+                print("https://registry-db.example/UserList/.json");
+                print(response);
+            });
+                // These run as soon as the list read returns, without waiting for the list write
+                // above to finish.
+                PlayerPrefs.SetString("UserID", NewRegisterer);
+                PlayerPrefs.SetInt("Sign Up Done", 1);
+                UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Home new");
+        });
+        }
+    
+}
