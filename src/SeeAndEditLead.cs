@@ -63,7 +63,7 @@ public class SeeAndEditLead : MonoBehaviour
     {
         LeadRecieved = new List<Lead>();
         LeadSubmitted = new List<Lead>();
-        RestClient.Get<Register>("https://crm-data.example/Users/"+UserID+"/.json").Then(response=>{
+        RestClient.Get<Register>("https://leads-db.example/Users/"+UserID+"/.json").Then(response=>{
             userLead = response;
             NoRecieved = response.NoOfLRecived;
             NoSubmitted = response.NoOfLSubmitted;
@@ -73,7 +73,7 @@ public class SeeAndEditLead : MonoBehaviour
             RecivedContentAdder.AddContent();
             for (int i = 0; i < NoSubmitted; i++)
             {
-                RestClient.Get<Lead>("https://crm-data.example/Leads/"+UserID+"/"+(i+1)+"SubmittedLead/.json").Then(Submitresponse=>{
+                RestClient.Get<Lead>("https://leads-db.example/Leads/"+UserID+"/"+(i+1)+"SubmittedLead/.json").Then(Submitresponse=>{
                     LeadSubmitted.Add(Submitresponse);
                     SubmitAdder ++;
                     ShowSubmittedLeads();
@@ -81,7 +81,7 @@ public class SeeAndEditLead : MonoBehaviour
             }
             for (int i = 0; i < NoRecieved; i++)
             {
-                RestClient.Get<Lead>("https://crm-data.example/Leads/"+UserID+"/"+(i+1)+"RecievedLead/.json").Then(ReciveRespond=>{
+                RestClient.Get<Lead>("https://leads-db.example/Leads/"+UserID+"/"+(i+1)+"RecievedLead/.json").Then(ReciveRespond=>{
                     LeadRecieved.Add(ReciveRespond);
                     RecivedAdder++;
                     ShowRecivedLeads();

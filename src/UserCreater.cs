@@ -29,7 +29,7 @@ public class UserCreater : MonoBehaviour
         newUser.OpCo = CoOp.text.Replace(".", "dot");
         newUser.NoOfLRecived = 0;
         newUser.NoOfLSubmitted = 0;
-        RestClient.Put("https://registry-db.example/Users/" + Uri.EscapeDataString(CiD) + "/.json", newUser).Then(response =>
+        RestClient.Put("https://leads-db.example/Users/" + Uri.EscapeDataString(CiD) + "/.json", newUser).Then(response =>
         {
             CheckAndRegisterDatabase(CiD);
 
@@ -37,16 +37,16 @@ public class UserCreater : MonoBehaviour
     }
    private void CheckAndRegisterDatabase(string NewRegisterer)
     {
-        RestClient.Get<UserList>("https://registry-db.example/UserList//.json").Then(res =>
+        RestClient.Get<UserList>("https://leads-db.example/UserList//.json").Then(res =>
         {
             PresentList = res.List;
             UserList NewList = new UserList();
             // An existing list "u1,u2" with the new ID "u3" becomes "u1,u2,u3".
             NewList.List = PresentList + "," + NewRegisterer;
-            RestClient.Put("https://registry-db.example/UserList//.json", NewList).Catch(response =>
+            RestClient.Put("https://leads-db.example/UserList//.json", NewList).Catch(response =>
             {
                 print("Error!");
-                print("https://registry-db.example/UserList/.json");
+                print("https://leads-db.example/UserList/.json");
                 print(response);
             });
                 // These run as soon as the list read returns, without waiting for the list write

@@ -1,0 +1,10 @@
+using System;
+
+namespace Models
+{
+    [Serializable]
+    public class UserList
+    {
+        public string List;
+    }
+}
