@@ -164,7 +164,6 @@ namespace UnityEngine
         public void Rotate(Vector3 axis, float angle) => localEulerAngles += axis * angle;
 
         internal override string Show() =>
-            
             ((localPosition == Vector3.zero ? "" : "at " + localPosition) + (euler == Vector3.zero ? "" : " rot " + euler)).Trim();
     }
 
