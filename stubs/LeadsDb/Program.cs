@@ -51,17 +51,13 @@ public static class LeadsDatabase
             var body = JsonNode.Parse(await new StreamReader(context.Request.Body).ReadToEndAsync());
             lock (Tree)
             {
-                if (path.Count == 0) Tree = body.AsObject();
-                else
+                var node = Tree;
+                foreach (var key in path.Take(path.Count - 1))
                 {
-                    var node = Tree;
-                    foreach (var key in path.Take(path.Count - 1))
-                    {
-                        if (node[key] is not JsonObject next) node[key] = next = new JsonObject();
-                        node = next;
-                    }
-                    node[path[^1]] = body;
+                    if (node[key] is not JsonObject next) node[key] = next = new JsonObject();
+                    node = next;
                 }
+                node[path[^1]] = body;
                 answer = body;
             }
         }

@@ -99,16 +99,12 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         internal virtual Component Clone() => (Component)MemberwiseClone();
         internal virtual string Show() => null;
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -150,7 +146,7 @@ namespace UnityEngine
 
         static float Wrap(float a) => (a % 360 + 360) % 360;
 
-        public Transform parent { get => parentT; set => SetParent(value); }
+        public Transform parent => parentT;
 
         public void SetParent(Transform p)
         {
@@ -217,12 +213,6 @@ namespace UnityEngine
         internal SortedDictionary<string, object> parameters = new SortedDictionary<string, object>();
         public void SetInteger(string name, int value) => parameters[name] = value;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        internal override Component Clone()
-        {
-            var c = (Animator)base.Clone();
-            c.parameters = new SortedDictionary<string, object>(parameters);
-            return c;
-        }
         internal override string Show() => string.Join(" ", parameters.Select(p => p.Key + "=" + p.Value));
     }
 
@@ -234,7 +224,7 @@ namespace UnityEngine
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
-        internal static string loaded;
+        static string loaded;
         static Data data;
 
         static Data Prefs
@@ -293,8 +283,7 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Rect(float x, float y, float width, float height) { }
     }
 
     public static class GUI
@@ -312,13 +301,13 @@ namespace UnityEngine
 
     public class WWW
     {
-        public string error, text;
+        public string error;
         public bool isDone;
 
         public WWW(string url)
         {
             var r = Engine.Send(HttpMethod.Get, url, null);
-            Engine.Later(() => { text = r.text; error = r.error; isDone = true; });
+            Engine.Later(() => { error = r.error; isDone = true; });
         }
     }
 
@@ -349,7 +338,7 @@ namespace UnityEngine
         {
             Objects.Clear(); web.Clear(); routines.Clear(); timers.Clear(); doomed.Clear();
             Asked.Clear(); Granted.Clear(); Gui.Clear();
-            Pressed = pending = PlayerPrefs.loaded = null;
+            Pressed = pending = null;
         }
 
         public static void Step()
@@ -388,7 +377,7 @@ namespace UnityEngine
             g.transform.SetParent(null);
         }
 
-        static bool Live(MonoBehaviour b) => !b.destroyed && b.enabled && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
+        static bool Live(MonoBehaviour b) => !b.destroyed && !b.gameObject.destroyed && b.gameObject.activeInHierarchy;
 
         static void Call(MonoBehaviour b, string message)
         {
