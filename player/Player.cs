@@ -43,7 +43,7 @@ public static class Player
             case "show":
                 var roots = words.Count > 1 ? new[] { target }.Where(o => o != null) : Engine.Objects.Where(o => o.transform.parent == null);
                 foreach (var o in roots.ToList()) Show(o.transform, 0);
-                foreach (var text in Engine.Gui.Distinct()) Console.WriteLine("GUI " + text);
+                foreach (var text in Engine.Gui) Console.WriteLine("GUI " + text);
                 break;
             default: Console.WriteLine("unknown command: " + words[0]); break;
         }

@@ -104,13 +104,19 @@ public class CSVCreater : MonoBehaviour
         writer.WriteLine("Sr.No,Customer Name,Department,Project Name,Sender CoporateID,Reciver CoporateID,Current Status,Open TimeStamp,Closed TimeStamp,Validated TimeStamp,Rejected TimeStamp,Project Details");
         for (int i=0; i < SrNo.Count; i++)
         {
-            writer.WriteLine(SrNo[i] + "," + CustomerName[i] + "," + SegmentDetails[i] + "," + ProjectName[i] + "," + SenderCoporateID[i] + "," + ReciverCoporateID[i] + "," + CurrentStatus[i] + "," + OpenTimeStamp[i] + "," + ClosedTimeStamp[i] + "," + ValidatedTimeStamp[i] + "," + RejectedTimeStamp[i] + "," + ProjectDetails[i]);
+            writer.WriteLine(SrNo[i] + "," + Escape(CustomerName[i]) + "," + Escape(SegmentDetails[i]) + "," + Escape(ProjectName[i]) + "," + Escape(SenderCoporateID[i]) + "," + Escape(ReciverCoporateID[i]) + "," + Escape(CurrentStatus[i]) + "," + Escape(OpenTimeStamp[i]) + "," + Escape(ClosedTimeStamp[i]) + "," + Escape(ValidatedTimeStamp[i]) + "," + Escape(RejectedTimeStamp[i]) + "," + Escape(ProjectDetails[i]));
         }
 
         writer.Flush();
         writer.Close();
         AndroidContentOpenerWrapper.OpenContent(path);
         print(path);
+    }
+
+    string Escape(string field)
+    {
+        // A field with a comma, quote or line break goes in quotes, with its quotes doubled.
+        return field != null && field.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0 ? "\"" + field.Replace("\"", "\"\"") + "\"" : field;
     }
 
     string getPath()

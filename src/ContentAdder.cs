@@ -48,6 +48,7 @@ public class ContentAdder : MonoBehaviour
     {
         Size = 0;
         PreviousY = 0;
+        GetComponent<RectTransform>().sizeDelta = new Vector2(GetComponent<RectTransform>().sizeDelta.x, GetComponent<RectTransform>().sizeDelta.y - (250 * Multiplyer));
         Multiplyer = 0;
         UpdatePusher = 1;
     }

@@ -17,6 +17,7 @@ public class GetTest : MonoBehaviour
     {
         ContentShower.Size = 0;
         ContentShower.PreviousY = 0;
+        ContentShower.GetComponent<RectTransform>().sizeDelta = new Vector2(ContentShower.GetComponent<RectTransform>().sizeDelta.x, ContentShower.GetComponent<RectTransform>().sizeDelta.y - (250 * ContentShower.Multiplyer));
         ContentShower.Multiplyer = 0;
         UpdatePusher = 1;
     }
@@ -66,6 +67,10 @@ public class GetTest : MonoBehaviour
                 
 
             }
-            );
+            ).Catch(error =>
+            {
+                Loading.SetActive(false);
+                print(error);
+            });
     }
 }

@@ -21,6 +21,7 @@ public class InterNetCheck : MonoBehaviour
             InternetObject.SetActive(false);
 
         }
+        www.Dispose();
     }
     void Start()
     {

@@ -87,15 +87,15 @@ public class LeadCreater : MonoBehaviour
                     NewLead.ValueOfLead = ProjectValue.text;
                     NewLead.SegmentDetails = SegmentDetails.text;
                     NewLead.CurrentStatus = "Open";
-                    NewLead.OpenTimeStamp = DateTime.Now.ToString("dd-MM-yy   hh-mm-ss");
+                    NewLead.OpenTimeStamp = DateTime.Now.ToString("dd-MM-yy   HH-mm-ss");
                     print(NewLead);
                     LeadSubmitter();
-                });
+                }).Catch(LeadFailed);
 
 
-            });
-            });
-        });
+            }).Catch(LeadFailed);
+            }).Catch(LeadFailed);
+        }).Catch(LeadFailed);
 
 
     }
@@ -112,12 +112,19 @@ public class LeadCreater : MonoBehaviour
             CustomerName.text = "";
             ProjectName.text = "";
             ProjectDetails.text = "";
+            ProjectValue.text = "";
             SegmentDetails.text = "";
             animationController.AnimPoint = 10;
 
             print(LeadReciverSub.Text);
-        });
-        });
+        }).Catch(LeadFailed);
+        }).Catch(LeadFailed);
+    }
+
+    void LeadFailed(Exception error)
+    {
+        Loading.SetActive(false);
+        print(error);
     }
 
 }

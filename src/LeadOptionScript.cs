@@ -19,7 +19,7 @@ public class LeadOptionScript : MonoBehaviour
     {
         for (int i =0; i < seeAndEditLead.LeadSubmitted.Count; i++)
         {
-            if(seeAndEditLead.LeadSubmitted[i].CustomerName == transform.parent.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text)
+            if(seeAndEditLead.SubmittedContentAdder.InstantiatedObjects.IndexOf(transform.parent.gameObject) == i)
             {
                 SearchedResult = i;
             }

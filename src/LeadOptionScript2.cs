@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -19,9 +20,12 @@ public class LeadOptionScript2 : MonoBehaviour
 
     void Update()
     {
+        ContentAdder Rows = transform.parent.parent.GetComponent<ContentAdder>();
+        int Row = Rows.InstantiatedObjects.IndexOf(transform.parent.gameObject);
+        List<Lead> Shown = Rows == seeAndEditLead.RecivedContentAdder ? seeAndEditLead.LeadRecieved : seeAndEditLead.FilteredLeads;
         for (int i = 0; i < seeAndEditLead.LeadRecieved.Count; i++)
         {
-            if (seeAndEditLead.LeadRecieved[i].CustomerName == transform.parent.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text)
+            if (Row >= 0 && Row < Shown.Count && seeAndEditLead.LeadRecieved[i].LinkOfReciver == Shown[Row].LinkOfReciver)
             {
                 SearchedResult = i;
             }

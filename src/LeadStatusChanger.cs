@@ -39,7 +39,7 @@ public class LeadStatusChanger : MonoBehaviour
     public void Validated()
     {
         CurrentLead = leadChoosen.thisUser;
-        CurrentLead.ValidatedTimeStamp = System.DateTime.Now.ToString("dd-MM-yy   hh-mm-ss");
+        CurrentLead.ValidatedTimeStamp = System.DateTime.Now.ToString("dd-MM-yy   HH-mm-ss");
         CurrentLead.CurrentStatus = "Validated";
         RestClient.Put<Lead>(CurrentLead.LinkOfSubmitter,CurrentLead).Then(SubmitRespond=>{
             RestClient.Put<Lead>(CurrentLead.LinkOfReciver,CurrentLead).Then(ReciveRespond=>{
@@ -52,7 +52,7 @@ public class LeadStatusChanger : MonoBehaviour
     public void Rejected()
     {
         CurrentLead = leadChoosen.thisUser;
-        CurrentLead.RejectedTimeStamp = System.DateTime.Now.ToString("dd-MM-yy   hh-mm-ss");
+        CurrentLead.RejectedTimeStamp = System.DateTime.Now.ToString("dd-MM-yy   HH-mm-ss");
         CurrentLead.CurrentStatus = "Rejected";
         RestClient.Put<Lead>(CurrentLead.LinkOfSubmitter,CurrentLead).Then(SubmitRespond=>{
             RestClient.Put<Lead>(CurrentLead.LinkOfReciver,CurrentLead).Then(ReciveRespond=>{
@@ -65,7 +65,7 @@ public class LeadStatusChanger : MonoBehaviour
     public void ClosedFunction()
     {
         CurrentLead = leadChoosen.thisUser;
-        CurrentLead.ClosedTimeStamp = System.DateTime.Now.ToString("dd-MM-yy   hh-mm-ss");
+        CurrentLead.ClosedTimeStamp = System.DateTime.Now.ToString("dd-MM-yy   HH-mm-ss");
         CurrentLead.CurrentStatus = "Closed";
         RestClient.Put<Lead>(CurrentLead.LinkOfSubmitter,CurrentLead).Then(SubmitRespond=>{
             RestClient.Put<Lead>(CurrentLead.LinkOfReciver,CurrentLead).Then(ReciveRespond=>{

@@ -19,7 +19,10 @@ public class MicrophoneTest : MonoBehaviour
     {
         if (!Permission.HasUserAuthorizedPermission(Permission.ExternalStorageRead))
         {
-            dialog.AddComponent<PermissionsRationaleDialog>();
+            if (dialog.GetComponent<PermissionsRationaleDialog>() == null)
+            {
+                dialog.AddComponent<PermissionsRationaleDialog>();
+            }
             return;
         }
         else if (dialog != null)

@@ -16,7 +16,10 @@ public class RequestPermissionScript : MonoBehaviour
         {
             PermissionText.text = "Asking... "+Updater;
             Updater++;
-            Permission.RequestUserPermission(Permission.ExternalStorageRead);
+            if (Updater == 1)
+            {
+                Permission.RequestUserPermission(Permission.ExternalStorageRead);
+            }
         }
     }
 }

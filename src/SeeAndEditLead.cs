@@ -77,7 +77,7 @@ public class SeeAndEditLead : MonoBehaviour
                     LeadSubmitted.Add(Submitresponse);
                     SubmitAdder ++;
                     ShowSubmittedLeads();
-                });
+                }).Catch(LoadFailed);
             }
             for (int i = 0; i < NoRecieved; i++)
             {
@@ -85,7 +85,7 @@ public class SeeAndEditLead : MonoBehaviour
                     LeadRecieved.Add(ReciveRespond);
                     RecivedAdder++;
                     ShowRecivedLeads();
-                });
+                }).Catch(LoadFailed);
             }
             if(NoRecieved == 0 && NoSubmitted == 0)
             {
@@ -93,8 +93,13 @@ public class SeeAndEditLead : MonoBehaviour
                 processingDone = 1;
             }
             
-        });
+        }).Catch(LoadFailed);
         
+    }
+    void LoadFailed(System.Exception error)
+    {
+        Loading.SetActive(false);
+        print(error);
     }
     public void ShowSubmittedLeads()
     {
@@ -105,8 +110,11 @@ public class SeeAndEditLead : MonoBehaviour
                 SubmittedContentAdder.InstantiatedObjects[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = LeadSubmitted[i].CustomerName;
                 SubmittedContentAdder.InstantiatedObjects[i].transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = LeadSubmitted[i].SegmentDetails;
                 SubmittedContentAdder.InstantiatedObjects[i].transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = LeadSubmitted[i].CurrentStatus;
-                Loading.SetActive(false);
-                processingDone = 1;
+                if(RecivedAdder == NoRecieved)
+                {
+                    Loading.SetActive(false);
+                    processingDone = 1;
+                }
             }
         } 
     }
@@ -119,8 +127,11 @@ public class SeeAndEditLead : MonoBehaviour
                 RecivedContentAdder.InstantiatedObjects[i].transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = LeadRecieved[i].CustomerName;
                 RecivedContentAdder.InstantiatedObjects[i].transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = LeadRecieved[i].SegmentDetails;
                 RecivedContentAdder.InstantiatedObjects[i].transform.GetChild(2).GetComponent<TextMeshProUGUI>().text = LeadRecieved[i].CurrentStatus;
-                Loading.SetActive(false);
-                processingDone = 1;
+                if(SubmitAdder == NoSubmitted)
+                {
+                    Loading.SetActive(false);
+                    processingDone = 1;
+                }
             }
         } 
     }

@@ -1,7 +1,7 @@
 /*
  * Registers a user from three text fields by writing a Register record under the corporate ID. On
  * success, it reads the shared comma-separated user list, appends that ID and writes the list
- * back. It then saves the ID locally and opens the home scene.
+ * back. Once that write succeeds, it saves the ID locally and opens the home scene.
  */
 using Proyecto26;
 using System.Collections.Generic;
@@ -33,7 +33,7 @@ public class UserCreater : MonoBehaviour
         {
             CheckAndRegisterDatabase(CiD);
 
-        });
+        }).Catch(RegisterFailed);
     }
    private void CheckAndRegisterDatabase(string NewRegisterer)
     {
@@ -43,18 +43,27 @@ public class UserCreater : MonoBehaviour
             UserList NewList = new UserList();
             // An existing list "u1,u2" with the new ID "u3" becomes "u1,u2,u3".
             NewList.List = PresentList + "," + NewRegisterer;
-            RestClient.Put("https://leads-db.example/UserList//.json", NewList).Catch(response =>
+            RestClient.Put("https://leads-db.example/UserList//.json", NewList).Then(response =>
             {
-                print("Error!");
-                print("https://leads-db.example/UserList/.json");
-                print(response);
-            });
-                // These run as soon as the list read returns, without waiting for the list write
-                // above to finish.
                 PlayerPrefs.SetString("UserID", NewRegisterer);
                 PlayerPrefs.SetInt("Sign Up Done", 1);
                 UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Home new");
-        });
+            }).Catch(response =>
+            {
+                print("Error!");
+                print("https://leads-db.example/UserList/.json");
+                RegisterFailed(response);
+            });
+        }).Catch(RegisterFailed);
         }
+
+    // Hides the loading and lets Continue be tapped again, to register once more.
+    void RegisterFailed(Exception error)
+    {
+        print(error);
+        SignUpScript signUpScript = FindObjectOfType<SignUpScript>();
+        signUpScript.LoadingObject.SetActive(false);
+        signUpScript.ContinueButton.interactable = true;
+    }
     
 }

@@ -309,6 +309,8 @@ namespace UnityEngine
             var r = Engine.Send(HttpMethod.Get, url, null);
             Engine.Later(() => { error = r.error; isDone = true; });
         }
+
+        public void Dispose() { }
     }
 
     /* Not Unity: the frame loop and the hooks that the player drives. */
