@@ -50,15 +50,15 @@ public class AppTests : IDisposable
         new[] { $"type Username \"{name}\"", "click \"Sign Up\" Incrementer", $"type \"Corporate ID\" {id}", "click \"Sign Up\" Incrementer",
             $"type Department {department}", "click \"Sign Up\" Incrementer" }.Concat(then).ToArray());
 
-    /* Alice and Bob sign up, and Bob sends Alice two leads: Acme Ltd, picked with SaveTo, then Globex with ChangeReciver. */
-    string TwoLeads()
+    /* Alice and Bob sign up, and Bob sends Alice two leads: Acme Ltd, picked with SaveTo, then SECOND (Globex) with ChangeReciver. */
+    string TwoLeads(string second = "Globex")
     {
         SignUp("alice", "Alice Smith", "alice.smith@corp.example", "Sales");
         return SignUp("bob", "Bob Jones", "bob.jones@corp.example", "Engineering", "click Panels AnimationChanger 9",
             "click \"Add Content\" GetList", "click \"User(Clone)#2\" SaveTo", "type \"Customer Name\" \"Acme Ltd\"",
-            "type \"Project Name\" Roof", "type \"Project Details\" \"New roof\"", "type \"Project Value\" 12000",
+            "type \"Project Name\" Roof", "type \"Project Details\" \"New roof, gutters\"", "type \"Project Value\" 12000",
             "type \"Segment Details\" \"Construction and facilities\"", "click \"Add Content\" StatusChecker",
-            "click \"Add Content\" ChangeReciver 1", "type \"Customer Name\" Globex", "type \"Segment Details\" Energy",
+            "click \"Add Content\" ChangeReciver 1", $"type \"Customer Name\" \"{second}\"", "type \"Segment Details\" Energy",
             "click \"Add Content\" StatusChecker", "show \"Add Content\"");
     }
 
@@ -147,6 +147,17 @@ public class AppTests : IDisposable
     }
 
     [Fact]
+    public void DatabaseDown_NoLoadingStaysOnAndContinueComesBack()
+    {
+        SignUp("bob", "Bob Jones", "bob.jones@corp.example", "Engineering");
+        db.StopAsync().Wait();
+        var screen = SignUp("alice", "Alice Smith", "alice.smith@corp.example", "Sales", "show") + Play("bob", "Launch", "show Canvas",
+            "click \"Add Content\" GetList", "type \"To ID\" alice.smith@corp.example", "click \"Add Content\" StatusChecker", "show");
+        Assert.Contains("Continue interactable=True", screen);
+        Assert.DoesNotContain(screen.Split('\n'), l => l.Trim().StartsWith("Loading"));
+    }
+
+    [Fact]
     public void SubmittedLead_ShowFillsThePopUp()
     {
         TwoLeads();
@@ -171,7 +182,7 @@ public class AppTests : IDisposable
     [Fact]
     public void StatusChange_StoresItInBothCopiesAndReloads()
     {
-        TwoLeads();
+        TwoLeads("Acme Ltd");
         var screen = Play("alice", "Launch", "click Open Show", "click \"Status Buttons\" Validated", "show \"Status Buttons\"",
             "click Open#2 Show", "click \"Status Buttons\" ClosedFunction", "click Open#2 Show", "show \"Recevied Content Layer\"");
         foreach (var (copy, status) in new[] { ($"{Alice}/1RecievedLead", "Validated"), ($"{Bob}/1SubmittedLead", "Validated"),
@@ -233,7 +244,7 @@ public class AppTests : IDisposable
         Assert.Equal(3, lines.Length);
         Assert.StartsWith("Sr.No,Customer Name,Department,Project Name,Sender CoporateID", lines[0]);
         Assert.StartsWith("1,Acme Ltd,Construction and facilities,Roof,bob.jones@corp.example,alice.smith@corp.example,Open,", lines[1]);
-        Assert.EndsWith(",New roof", lines[1]);
+        Assert.EndsWith(",\"New roof, gutters\"", lines[1]);
         Play("bob", "Launch", "click Canvas SubmittedInputData");
         Assert.StartsWith("2,Globex,Energy,", File.ReadAllLines(Path.Combine(home, "bob", "SubmittedFile.csv"))[2]);
     }
@@ -254,7 +265,7 @@ public class AppTests : IDisposable
     {
         var screen = Play("alice", "Home new", "show Permission");
         Assert.Matches("Permission Text \"Asking\\.\\.\\. \\d+\"", Line(screen, "Permission Text"));
-        Assert.Contains("GUI [Allow storage access]", screen);
+        Assert.Single(screen.Split('\n'), l => l.Trim() == "GUI [Allow storage access]");
         screen = Play("alice", null, "press \"Allow storage access\"", "allow", "show Permission");
         Assert.Equal("Permission Text \"Has Permission\" #000000", Line(screen, "Permission Text"));
         Assert.DoesNotContain("GUI", screen);
