@@ -20,8 +20,8 @@ public class AnalyticsScript : MonoBehaviour
         SubmittedLeads.text = "" + SeeAndEditLead.NoSubmitted;
         TotalLeads.text = "" + (SeeAndEditLead.NoSubmitted + SeeAndEditLead.NoRecieved);
 
-        UserName.text = SeeAndEditLead.userLead.UserName;
-        Department.text = SeeAndEditLead.userLead.OpCo;
-        CoporateID.text = SeeAndEditLead.userLead.UserCoorporateID.Replace("dot",".");
+        UserName.text = SeeAndEditLead.user.UserName;
+        Department.text = SeeAndEditLead.user.OpCo;
+        CoporateID.text = SeeAndEditLead.user.UserCoorporateID.Replace("dot",".");
     }
 }

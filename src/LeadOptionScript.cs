@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class LeadOptionScript : MonoBehaviour
 {
-    public Lead thisUser;
+    public Lead thisLead;
     public SeeAndEditLead seeAndEditLead;
     int SearchedResult;
     // Start is called before the first frame update
@@ -28,16 +28,16 @@ public class LeadOptionScript : MonoBehaviour
 
     public void Show()
     {
-        thisUser = seeAndEditLead.LeadSubmitted[SearchedResult];
-        Transform Submit = GameObject.FindGameObjectWithTag("Submitted Pop Up").transform;
-        Submit.GetChild(1).GetComponent<TextMeshProUGUI>().text =thisUser.SegmentDetails ;
-        Submit.GetChild(3).GetComponent<TextMeshProUGUI>().text =thisUser.CustomerName ;
-        Submit.GetChild(4).GetComponent<TextMeshProUGUI>().text =thisUser.CurrentStatus ;
-        Submit.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisUser.OpenTimeStamp.Replace("-",".").Replace("   "," | ") ;
-        Submit.GetChild(9).GetComponent<TextMeshProUGUI>().text =thisUser.UserCorporateID;
-        Submit.GetChild(11).GetComponent<TextMeshProUGUI>().text =thisUser.ReciverCorporateID ;
-        Submit.GetChild(13).GetComponent<TextMeshProUGUI>().text =thisUser.ValueOfLead ;
-        Submit.GetChild(15).GetComponent<TextMeshProUGUI>().text =thisUser.ProjectDetails;
+        thisLead = seeAndEditLead.LeadSubmitted[SearchedResult];
+        Transform PopUp = GameObject.FindGameObjectWithTag("Submitted Pop Up").transform;
+        PopUp.GetChild(1).GetComponent<TextMeshProUGUI>().text =thisLead.SegmentDetails ;
+        PopUp.GetChild(3).GetComponent<TextMeshProUGUI>().text =thisLead.CustomerName ;
+        PopUp.GetChild(4).GetComponent<TextMeshProUGUI>().text =thisLead.CurrentStatus ;
+        PopUp.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisLead.OpenTimeStamp.Replace("-",".").Replace("   "," | ") ;
+        PopUp.GetChild(9).GetComponent<TextMeshProUGUI>().text =thisLead.UserCorporateID;
+        PopUp.GetChild(11).GetComponent<TextMeshProUGUI>().text =thisLead.ReciverCorporateID ;
+        PopUp.GetChild(13).GetComponent<TextMeshProUGUI>().text =thisLead.ValueOfLead ;
+        PopUp.GetChild(15).GetComponent<TextMeshProUGUI>().text =thisLead.ProjectDetails;
     }
 
 }

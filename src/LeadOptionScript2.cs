@@ -10,7 +10,7 @@ using Models;
 
 public class LeadOptionScript2 : MonoBehaviour
 {
-    public Lead thisUser ;
+    public Lead thisLead ;
     public SeeAndEditLead seeAndEditLead ;
     int SearchedResult;
     void Start()
@@ -34,41 +34,41 @@ public class LeadOptionScript2 : MonoBehaviour
 
     public void Show()
     {
-        thisUser = seeAndEditLead.LeadRecieved[SearchedResult];
-        name = thisUser.CustomerName;
+        thisLead = seeAndEditLead.LeadRecieved[SearchedResult];
+        name = thisLead.CustomerName;
         PlayerPrefs.SetString("Choosen One",name);
         Transform PopUp = GameObject.FindGameObjectWithTag("Recived Pop Up").transform;
 
-        PopUp.GetChild(1).GetComponent<TextMeshProUGUI>().text = thisUser.SegmentDetails;
-        PopUp.GetChild(3).GetComponent<TextMeshProUGUI>().text = thisUser.CustomerName;
-        PopUp.GetChild(4).GetComponent<TextMeshProUGUI>().text = thisUser.CurrentStatus;
-        PopUp.GetChild(6).GetComponent<TextMeshProUGUI>().text = thisUser.CurrentStatus + " TimeStamp";
-        if(thisUser.CurrentStatus == "Open")
+        PopUp.GetChild(1).GetComponent<TextMeshProUGUI>().text = thisLead.SegmentDetails;
+        PopUp.GetChild(3).GetComponent<TextMeshProUGUI>().text = thisLead.CustomerName;
+        PopUp.GetChild(4).GetComponent<TextMeshProUGUI>().text = thisLead.CurrentStatus;
+        PopUp.GetChild(6).GetComponent<TextMeshProUGUI>().text = thisLead.CurrentStatus + " TimeStamp";
+        if(thisLead.CurrentStatus == "Open")
         {
-            PopUp.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisUser.OpenTimeStamp.Replace("-",".").Replace("   "," | ");
-            print(thisUser.CurrentStatus);
+            PopUp.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisLead.OpenTimeStamp.Replace("-",".").Replace("   "," | ");
+            print(thisLead.CurrentStatus);
         }
-        else if(thisUser.CurrentStatus == "Closed")
+        else if(thisLead.CurrentStatus == "Closed")
         {
-            PopUp.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisUser.ClosedTimeStamp.Replace("-",".").Replace("   "," | ");
-            print(thisUser.CurrentStatus);
+            PopUp.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisLead.ClosedTimeStamp.Replace("-",".").Replace("   "," | ");
+            print(thisLead.CurrentStatus);
         }
-        else if(thisUser.CurrentStatus == "Validated")
+        else if(thisLead.CurrentStatus == "Validated")
         {
-            PopUp.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisUser.ValidatedTimeStamp.Replace("-",".").Replace("   "," | ");
-            print(thisUser.CurrentStatus);
+            PopUp.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisLead.ValidatedTimeStamp.Replace("-",".").Replace("   "," | ");
+            print(thisLead.CurrentStatus);
         }
-        else if(thisUser.CurrentStatus == "Rejected")
+        else if(thisLead.CurrentStatus == "Rejected")
         {
-            PopUp.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisUser.RejectedTimeStamp.Replace("-",".").Replace("   "," | ");
-            print(thisUser.CurrentStatus);
+            PopUp.GetChild(7).GetComponent<TextMeshProUGUI>().text = thisLead.RejectedTimeStamp.Replace("-",".").Replace("   "," | ");
+            print(thisLead.CurrentStatus);
         }
-        PopUp.GetChild(9).GetComponent<TextMeshProUGUI>().text = thisUser.UserCorporateID;
-        PopUp.GetChild(11).GetComponent<TextMeshProUGUI>().text = thisUser.ReciverCorporateID;
-        PopUp.GetChild(13).GetComponent<TextMeshProUGUI>().text = thisUser.ValueOfLead;
-        PopUp.GetChild(15).GetComponent<TextMeshProUGUI>().text = thisUser.ProjectDetails;
-        LeadStatusChanger thisScript = FindObjectOfType<LeadStatusChanger>();
-        thisScript.leadChoosen = GetComponent<LeadOptionScript2>();
-        thisScript.LeadStatus();
+        PopUp.GetChild(9).GetComponent<TextMeshProUGUI>().text = thisLead.UserCorporateID;
+        PopUp.GetChild(11).GetComponent<TextMeshProUGUI>().text = thisLead.ReciverCorporateID;
+        PopUp.GetChild(13).GetComponent<TextMeshProUGUI>().text = thisLead.ValueOfLead;
+        PopUp.GetChild(15).GetComponent<TextMeshProUGUI>().text = thisLead.ProjectDetails;
+        LeadStatusChanger statusChanger = FindObjectOfType<LeadStatusChanger>();
+        statusChanger.leadChoosen = this;
+        statusChanger.LeadStatus();
     }
 }

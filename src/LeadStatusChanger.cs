@@ -38,7 +38,7 @@ public class LeadStatusChanger : MonoBehaviour
     }
     public void Validated()
     {
-        CurrentLead = leadChoosen.thisUser;
+        CurrentLead = leadChoosen.thisLead;
         CurrentLead.ValidatedTimeStamp = System.DateTime.Now.ToString("dd-MM-yy   HH-mm-ss");
         CurrentLead.CurrentStatus = "Validated";
         RestClient.Put<Lead>(CurrentLead.LinkOfSubmitter,CurrentLead).Then(SubmitRespond=>{
@@ -51,7 +51,7 @@ public class LeadStatusChanger : MonoBehaviour
     }
     public void Rejected()
     {
-        CurrentLead = leadChoosen.thisUser;
+        CurrentLead = leadChoosen.thisLead;
         CurrentLead.RejectedTimeStamp = System.DateTime.Now.ToString("dd-MM-yy   HH-mm-ss");
         CurrentLead.CurrentStatus = "Rejected";
         RestClient.Put<Lead>(CurrentLead.LinkOfSubmitter,CurrentLead).Then(SubmitRespond=>{
@@ -64,7 +64,7 @@ public class LeadStatusChanger : MonoBehaviour
     }
     public void ClosedFunction()
     {
-        CurrentLead = leadChoosen.thisUser;
+        CurrentLead = leadChoosen.thisLead;
         CurrentLead.ClosedTimeStamp = System.DateTime.Now.ToString("dd-MM-yy   HH-mm-ss");
         CurrentLead.CurrentStatus = "Closed";
         RestClient.Put<Lead>(CurrentLead.LinkOfSubmitter,CurrentLead).Then(SubmitRespond=>{
@@ -79,25 +79,25 @@ public class LeadStatusChanger : MonoBehaviour
     {
         if(leadChoosen != null)
         {
-            if(leadChoosen.thisUser.CurrentStatus == "Open")
+            if(leadChoosen.thisLead.CurrentStatus == "Open")
             {
                 Edit.SetActive(true);
                 Closed.SetActive(false);
                 UnClosed.SetActive(false);
             }
-            else if(leadChoosen.thisUser.CurrentStatus == "Closed")
+            else if(leadChoosen.thisLead.CurrentStatus == "Closed")
             {
                 Edit.SetActive(false);
                 Closed.SetActive(true);
                 UnClosed.SetActive(false);
             }
-            else if(leadChoosen.thisUser.CurrentStatus == "Validated")
+            else if(leadChoosen.thisLead.CurrentStatus == "Validated")
             {
                 Edit.SetActive(false);
                 Closed.SetActive(false);
                 UnClosed.SetActive(true);
             }
-            else if(leadChoosen.thisUser.CurrentStatus == "Rejected")
+            else if(leadChoosen.thisLead.CurrentStatus == "Rejected")
             {
                 Edit.SetActive(false);
                 Closed.SetActive(false);

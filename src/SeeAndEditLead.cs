@@ -22,7 +22,7 @@ public class SeeAndEditLead : MonoBehaviour
     public ContentAdder RecivedContentAdder;
     public int SubmitAdder , RecivedAdder;
     public GameObject Loading;
-    public Register userLead ;
+    public Register user ;
     public int processingDone ;
     public List<Lead> FilteredLeads ;
     public GameObject FilteredContent;
@@ -64,7 +64,7 @@ public class SeeAndEditLead : MonoBehaviour
         LeadRecieved = new List<Lead>();
         LeadSubmitted = new List<Lead>();
         RestClient.Get<Register>("https://leads-db.example/Users/"+UserID+"/.json").Then(response=>{
-            userLead = response;
+            user = response;
             NoRecieved = response.NoOfLRecived;
             NoSubmitted = response.NoOfLSubmitted;
             SubmittedContentAdder.Size = NoSubmitted;
