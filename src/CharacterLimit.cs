@@ -16,9 +16,7 @@ public class CharacterLimit : MonoBehaviour
     {
         if(text.text.Length > Limit)
         {
-            string temp = RemoveExcessCharacters(text.text, Limit);
-            temp += "...";
-            text.text = temp;
+            text.text = RemoveExcessCharacters(text.text, Limit) + "...";
 
         }
     }

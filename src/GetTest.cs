@@ -11,9 +11,7 @@ public class GetTest : MonoBehaviour
     public ContentShower ContentShower;
     int UpdatePusher;
 
-    public
-
-    void GetList()
+    public void GetList()
     {
         ContentShower.Size = 0;
         ContentShower.PreviousY = 0;
